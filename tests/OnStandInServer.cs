@@ -20,6 +20,11 @@ namespace BradaVex.Tests
     public abstract class OnStandInServer : IDisposable
     {
         private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+        // The names that the form builds for the server's files on Linux, where the drive root is empty.
+        protected const string Status = "DENTRIX\\DB\\CTSTATUS.FCS";
+        protected const string Config = "DENTRIX\\Server Files\\Faircom_bin\\ctsrvr.cfg";
+        protected const string Library = "DENTRIX\\Server Files\\Faircom_bin\\/DPDBAccess.dll";
+        protected const string JavaFolder = "DENTRIX\\Server Files\\Faircom_bin\\Java";
         private readonly string _startDirectory = Environment.CurrentDirectory;
         protected readonly string Server = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
         protected readonly List<string> Messages = new List<string>();
@@ -50,6 +55,14 @@ namespace BradaVex.Tests
                 key.SetValue("Installed Version", version);
                 key.Flush();
             }
+        }
+
+        /// <summary>
+        /// Puts the 64-bit library that the update installer carries in place, as after Fix DDP 64.
+        /// </summary>
+        protected static void UseTheLibraryOfTheUpdate()
+        {
+            File.Copy("Dentrix/Common/Installs/Dentrix G5.2/DPDBAccess.dll", Library, true);
         }
 
         /// <summary>
