@@ -10,6 +10,7 @@ namespace BradaVex.Tests
 {
     public class JobTests : OnStandInServer
     {
+        private const string Later32BitEntry = "Tue Aug 04 08:00:00 2026\n - User# 00001  Windows 32bit Operating System\n";
         private const string Repaired = "All Java references have been repaired.  It is now safe to go back into the system.";
 
         private static string[] KeptUnderADatedName(string name)
@@ -71,7 +72,7 @@ namespace BradaVex.Tests
         [Fact]
         public void ReplaceJavaFoldersRefusesAServiceThatDoesNotFitTheVersion()
         {
-            File.AppendAllText(Status, "Tue Aug 04 08:00:00 2026\n - User# 00001  Windows 32bit Operating System\n");
+            File.AppendAllText(Status, Later32BitEntry);
             Show();
             Click("btnGo");
             Assert.StartsWith("The Dentrix version installed (15.1.312.1) should be running a 64-bit version.", Messages.Last());
@@ -117,7 +118,7 @@ namespace BradaVex.Tests
         public void RefreshReadsTheServiceAgain()
         {
             Show();
-            File.AppendAllText(Status, "Tue Aug 04 08:00:00 2026\n - User# 00001  Windows 32bit Operating System\n");
+            File.AppendAllText(Status, Later32BitEntry);
             Click("pbRefresh");
             Assert.Equal("32-BIT", Label("lblServiceArchitecture"));
         }

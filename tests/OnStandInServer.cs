@@ -26,7 +26,7 @@ namespace BradaVex.Tests
         protected const string Library = "DENTRIX\\Server Files\\Faircom_bin\\/DPDBAccess.dll";
         protected const string JavaFolder = "DENTRIX\\Server Files\\Faircom_bin\\Java";
         private readonly string _startDirectory = Environment.CurrentDirectory;
-        protected readonly string Server = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+        private readonly string _server = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
         protected readonly List<string> Messages = new List<string>();
         protected readonly BradaVex Form;
 
@@ -37,10 +37,10 @@ namespace BradaVex.Tests
             {
                 top = Path.GetDirectoryName(top.TrimEnd('/'));
             }
-            var layout = Process.Start(new ProcessStartInfo("sh", "\"" + top + "/stubs/server/layout.sh\" " + Server) { UseShellExecute = false });
+            var layout = Process.Start(new ProcessStartInfo("sh", "\"" + top + "/stubs/server/layout.sh\" " + _server) { UseShellExecute = false });
             layout.WaitForExit();
             Assert.Equal(0, layout.ExitCode);
-            Environment.CurrentDirectory = Server;
+            Environment.CurrentDirectory = _server;
             Form = new BradaVex();
         }
 
@@ -68,7 +68,7 @@ namespace BradaVex.Tests
         /// <summary>
         /// Runs the action, giving each message box that it shows the answer.
         /// </summary>
-        protected void Answering(DialogResult answer, Action action)
+        private void Answering(DialogResult answer, Action action)
         {
             var answered = new HashSet<Form>();
             using (var timer = new Timer { Interval = 50 })
@@ -123,7 +123,7 @@ namespace BradaVex.Tests
             Form.Dispose();
             InstalledVersion("15.1.312.1");
             Environment.CurrentDirectory = _startDirectory;
-            Directory.Delete(Server, true);
+            Directory.Delete(_server, true);
         }
     }
 }
