@@ -86,8 +86,10 @@ namespace BradaVex
             {
                 try
                 {
-                    var regKey = Registry.LocalMachine.OpenSubKey(@"Software\Wow6432Node\Dentrix Dental Systems, Inc.\Dentrix\General");
-                    return regKey.GetValue("Installed Version").ToString();
+                    using (var regKey = Registry.LocalMachine.OpenSubKey(@"Software\Wow6432Node\Dentrix Dental Systems, Inc.\Dentrix\General"))
+                    {
+                        return regKey.GetValue("Installed Version").ToString();
+                    }
                 }
                 catch
                 {
@@ -99,8 +101,10 @@ namespace BradaVex
             {
                 try
                 {
-                    var regKey = Registry.LocalMachine.OpenSubKey(@"Software\Dentrix Dental Systems, Inc.\Dentrix\General");
-                    return regKey.GetValue("Installed Version").ToString();
+                    using (var regKey = Registry.LocalMachine.OpenSubKey(@"Software\Dentrix Dental Systems, Inc.\Dentrix\General"))
+                    {
+                        return regKey.GetValue("Installed Version").ToString();
+                    }
                 }
                 catch
                 {
@@ -131,6 +135,7 @@ namespace BradaVex
             {
                 MessageBox.Show(Resources.BradaVex_DentrixVersion_Dentrix_does_not_appear_to_be_installed, Resources.BradaVex_Dentrix_Not_Detected_);
                 Close();
+                return versionArray;
             }
             if (int.TryParse(sArray[MAJOR_VERSION], out versionArray[MAJOR_VERSION])
                && int.TryParse(sArray[MINOR_VERSION], out versionArray[MINOR_VERSION])
@@ -431,38 +436,48 @@ namespace BradaVex
             var cfgEdits = new List<string>();
             var status_size = false;
             
-            using (var reader = new StreamReader(new FileStream(driveLetter + "DENTRIX\\Server Files\\Faircom_bin\\ctsrvr.cfg", FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+            // A config that cannot be read ends as one that cannot be written.
+            try
             {
-                do
+                using (var reader = new StreamReader(new FileStream(driveLetter + "DENTRIX\\Server Files\\Faircom_bin\\ctsrvr.cfg", FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
                 {
-                    string current = reader.ReadLine();
-                    //Lets get easy stuff out of the way first-- we will check if it should be 64-bit or not
-                    //and replace /client/ with /server/ if it is, and vice versa.
-                    if (current.Contains("SETENV", StringComparison.OrdinalIgnoreCase) && is64)
+                    do
                     {
-                        current = current.Replace("\\client\\", "\\server\\", StringComparison.OrdinalIgnoreCase);
-                    }
-                    else if (!is64)
-                    {
-                        current = current.Replace("\\server\\", "\\client\\", StringComparison.OrdinalIgnoreCase);
-                    }
+                        string current = reader.ReadLine();
+                        //Lets get easy stuff out of the way first-- we will check if it should be 64-bit or not
+                        //and replace /client/ with /server/ if it is, and vice versa.
+                        if (current.Contains("SETENV", StringComparison.OrdinalIgnoreCase) && is64)
+                        {
+                            current = current.Replace("\\client\\", "\\server\\", StringComparison.OrdinalIgnoreCase);
+                        }
+                        else if (!is64)
+                        {
+                            current = current.Replace("\\server\\", "\\client\\", StringComparison.OrdinalIgnoreCase);
+                        }
 
-                    if (current.Contains("CTSTATUS_SIZE", StringComparison.OrdinalIgnoreCase))
-                    {
-                        status_size = true;
-                    }
+                        if (current.Contains("CTSTATUS_SIZE", StringComparison.OrdinalIgnoreCase))
+                        {
+                            status_size = true;
+                        }
 
-                    original.Add(current);
-                    cfgEdits.Add(current);
+                        original.Add(current);
+                        cfgEdits.Add(current);
 
-                    // Tells CopyJavaFiles whether the runtime belongs under a Java subfolder;
-                    // reset at the start of each call.
-                    if (current.Contains("\\Java\\", StringComparison.OrdinalIgnoreCase))
-                    {
-                        _javaPathSaysJava = true;
-                    }
-                } while (!reader.EndOfStream);
-                reader.Close();
+                        // Tells CopyJavaFiles whether the runtime belongs under a Java subfolder;
+                        // reset at the start of each call.
+                        if (current.Contains("\\Java\\", StringComparison.OrdinalIgnoreCase))
+                        {
+                            _javaPathSaysJava = true;
+                        }
+                    } while (!reader.EndOfStream);
+                    reader.Close();
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(Resources.BradaVex_ValidateCtSrvr_cfg_Access_Denied_ + ex.Message, Resources.BradaVex_ValidateCtSrvr_cfg_Access_Denied_Title);
+                Close();
+                return false;
             }
             // The setting is appended to original only, so the two lists differ in length and a
             // config lacking CTSTATUS_SIZE is always rewritten. The leading blank lines separate
@@ -546,8 +561,8 @@ namespace BradaVex
                         }
                         writer.Close();
                     }
-                    // True means the file was rewritten; false means nothing changed or writing
-                    // threw and the form is closing.
+                    // True means the file was rewritten; false means nothing changed, or reading or
+                    // writing threw and the form is closing.
                     return true;
                 }
                 catch (Exception ex)
@@ -606,9 +621,9 @@ namespace BradaVex
             {
                 // Existing runtime folders are renamed with a yyyyMMdd-HHmmss suffix first,
                 // because File.Copy without overwrite throws when a target file already exists. A
-                // whole Java folder is moved when present; otherwise the version 6 folders are
-                // always moved and the version 7 folders only for 64-bit.
-                if (Directory.Exists(Path.GetPathRoot(lblCommonPath.Text) + "DENTRIX\\Server Files\\Faircom_bin\\Java"))
+                // whole Java folder is moved when present and the copy goes into it; otherwise the
+                // version 6 folders are always moved and the version 7 folders only for 64-bit.
+                if (useJavaFolder && Directory.Exists(Path.GetPathRoot(lblCommonPath.Text) + "DENTRIX\\Server Files\\Faircom_bin\\Java"))
                 {
                     Directory.Move(Path.GetPathRoot(lblCommonPath.Text) + "DENTRIX\\Server Files\\Faircom_bin\\Java", Path.GetPathRoot(lblCommonPath.Text) + "DENTRIX\\Server Files\\Faircom_bin\\Java" + DateTime.Now.ToString("yyyyMMdd-HHmmss"));
                 }
@@ -642,6 +657,7 @@ namespace BradaVex
                 _dtxAceService.Start();
                 MessageBox.Show(Resources.BradaVex_CopyJavaFiles_Error_ + ex.Message, Resources.BradaVex_CopyJavaFiles_Rename_Error_title_);
                 Close();
+                return;
             }
             if (useJavaFolder && 
                 !Directory.Exists(Path.GetPathRoot(lblCommonPath.Text) + "DENTRIX\\Server Files\\Faircom_bin\\Java"))
@@ -746,19 +762,22 @@ namespace BradaVex
                 // operations take their drive from lblCommonPath.
                 lblCommonPath.Text = Path.GetPathRoot(server.GetValue("ImagePath").ToString()) + "DENTRIX\\COMMON\\";
                 lblServicesPath.Text = Path.GetPathRoot(server.GetValue("ImagePath").ToString()) + "DENTRIX\\Server Files\\Faircom_bin\\";
+                server.Close();
             }
             else
             {
                 //This isn't a server!
                 MessageBox.Show("The Dentrix Ace Service was not detected.  This usually means this is a Workstation.  Please run this application on the server while logged in as an administrator.", "Dentrix G5: DDP Update - Not Detected.");
                 Close();
+                return;
             }
             
             //if this is Dentrix G5 Pt Pay 1 or greater
-            if (_versionArray[MAJOR_VERSION] == PP1_VERSION[MAJOR_VERSION]
+            if ((_versionArray[MAJOR_VERSION] == PP1_VERSION[MAJOR_VERSION]
                 && ((_versionArray[MINOR_VERSION] == PP1_VERSION[MINOR_VERSION]
                    && _versionArray[BUILD_VERSION] >= PP1_VERSION[BUILD_VERSION])
                || _versionArray[MINOR_VERSION] > PP1_VERSION[MINOR_VERSION]))
+               || _versionArray[MAJOR_VERSION] > PP1_VERSION[MAJOR_VERSION])
             {
                 //The DDP Library should exist.
                 //"DPDBAccess.dll"
@@ -889,6 +908,11 @@ namespace BradaVex
             
             ////2 -- Configure Ctsrvr.cfg file and save a backup.
             ValidateCtSrvr_cfg(_is64BitService, Path.GetPathRoot(lblCommonPath.Text));
+            // A config that could not be read or rewritten has closed the form.
+            if (IsDisposed)
+            {
+                return;
+            }
             
             ////3 -- Stop the Dentrix Ace Service
             StopDentrixAceService();
@@ -896,8 +920,21 @@ namespace BradaVex
                 if (_dtxAceService.Status == ServiceControllerStatus.Stopped)
                 {
                     CopyJavaFiles(_is64BitService, _javaPathSaysJava);
+                    // A folder that could not be renamed has started the service and closed the form.
+                    if (IsDisposed)
+                    {
+                        return;
+                    }
                     ////5 -- Restart the Dentrix Service
                     _dtxAceService.Start();
+                }
+                else
+                {
+                    MessageBox.Show("The service did not stop, so the Java folders were not replaced.  Please try again.", "Service Not Stopped");
+                    btnGo.Text = "Replace Java Folders";
+                    lblProcessing.Visible = false;
+                    pbLoading.Visible = false;
+                    return;
                 }
                 ////6 -- Cleanup, deletes the generated Java folder
                 if (Directory.Exists("Java"))
@@ -941,6 +978,9 @@ namespace BradaVex
             {
                 //Unable to find the update installers
                 MessageBox.Show("Unable to detect the instal package.  Please re-run the server-side update for the most recent version of Dentrix.");
+                btnFixDDP64.Enabled = true;
+                lblProcessing.Visible = false;
+                pbLoading.Visible = false;
                 return;
             }
             updateInstalls.StartInfo.FileName = Path.Combine(updateInstallsPath,updateInstalExe);
@@ -964,10 +1004,22 @@ namespace BradaVex
             pbLoading.Visible = true;
             this.Refresh();
             // The service is stopped while the config is rewritten and started again whatever the
-            // result.
+            // result; a service that did not stop keeps its config as it is.
             StopDentrixAceService();
+            if (_dtxAceService.Status != ServiceControllerStatus.Stopped)
+            {
+                MessageBox.Show("The service did not stop, so the config file was not changed.  Please try again.", "Config File Analysis");
+                btnFixConfig.Enabled = true;
+                BradaVex_Load(sender, e);
+                return;
+            }
             var isFixed = ValidateCtSrvr_cfg(_is64BitService, Path.GetPathRoot(lblCommonPath.Text));
             _dtxAceService.Start();
+            // A config that could not be read or rewritten has closed the form.
+            if (IsDisposed)
+            {
+                return;
+            }
             MessageBox.Show(isFixed
                                 ? "Config File has been updated."
                                 : "The config File has been validated and is correct.",

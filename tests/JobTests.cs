@@ -55,6 +55,40 @@ namespace BradaVex.Tests
         }
 
         [Fact]
+        public void ReplaceJavaFoldersRenamesTheFoldersThatTheConfigNamesOutsideAJavaFolder()
+        {
+            const string Jre7 = "DENTRIX\\Server Files\\Faircom_bin\\jre7";
+            UseTheLibraryOfTheUpdate();
+            File.WriteAllText(Config, File.ReadAllText(Config).Replace("\\Java\\", "\\"));
+            Directory.CreateDirectory(Jre7);
+            File.WriteAllText(Jre7 + "/release", "old");
+            Show();
+            Click("btnGo");
+            Assert.Equal("jre7\n", File.ReadAllText(Jre7 + "/release"));
+            Assert.Equal("old", File.ReadAllText(KeptUnderADatedName(Jre7).Single() + "/release"));
+            Assert.True(File.Exists(JavaFolder + "/release"));
+            Assert.Equal(ServiceControllerStatus.Running, Field<ServiceController>("_dtxAceService").Status);
+            Assert.Equal(Repaired, Messages.Last());
+        }
+
+        [Fact]
+        public void ReplaceJavaFoldersStopsWhenTheJavaFolderCannotBeRenamed()
+        {
+            UseTheLibraryOfTheUpdate();
+            // Each dated name of the next minute is taken already.
+            for (int second = 0; second < 60; second++)
+            {
+                Directory.CreateDirectory(JavaFolder + DateTime.Now.AddSeconds(second).ToString("yyyyMMdd-HHmmss"));
+            }
+            Show();
+            Click("btnGo");
+            Assert.StartsWith("Error: ", Messages.Last());
+            Assert.False(Directory.Exists(JavaFolder + "\\jre7"));
+            Assert.Equal(ServiceControllerStatus.Running, Field<ServiceController>("_dtxAceService").Status);
+            Assert.True(Form.IsDisposed);
+        }
+
+        [Fact]
         public void ReplaceJavaFoldersChangesNothingWhenRefusedOrWithoutThePackage()
         {
             UseTheLibraryOfTheUpdate();
@@ -112,6 +146,17 @@ namespace BradaVex.Tests
             Assert.Equal("The config File has been validated and is correct.", Messages[2]);
             Assert.Equal(rewritten, File.ReadAllText(Config));
             Assert.Single(KeptUnderADatedName(Config));
+        }
+
+        [Fact]
+        public void FixConfigPathsWithoutAConfigStartsTheServiceAgain()
+        {
+            File.Delete(Config);
+            Show();
+            Click("btnFixConfig");
+            Assert.StartsWith("Access Denied: ", Messages.Last());
+            Assert.Equal(ServiceControllerStatus.Running, Field<ServiceController>("_dtxAceService").Status);
+            Assert.True(Form.IsDisposed);
         }
 
         [Fact]

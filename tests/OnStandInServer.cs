@@ -45,14 +45,26 @@ namespace BradaVex.Tests
         }
 
         /// <summary>
-        /// Sets the installed version through the registry API: Mono keeps a key that the form
-        /// left open in memory, where a file written by layout.sh would not reach it.
+        /// Sets the installed version through the registry API.
         /// </summary>
         protected static void InstalledVersion(string version)
         {
-            using (var key = Registry.LocalMachine.CreateSubKey(@"Software\Wow6432Node\Dentrix Dental Systems, Inc.\Dentrix\General"))
+            SetRegistryValue(@"Software\Wow6432Node\Dentrix Dental Systems, Inc.\Dentrix\General", "Installed Version", version);
+        }
+
+        /// <summary>
+        /// Sets the service's Start value through the registry API.
+        /// </summary>
+        protected static void ServiceStart(int start)
+        {
+            SetRegistryValue(@"SYSTEM\CurrentControlSet\services\DentrixACEServer", "Start", start);
+        }
+
+        private static void SetRegistryValue(string keyName, string name, object value)
+        {
+            using (var key = Registry.LocalMachine.CreateSubKey(keyName))
             {
-                key.SetValue("Installed Version", version);
+                key.SetValue(name, value);
                 key.Flush();
             }
         }

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
@@ -27,6 +28,26 @@ namespace BradaVex.Tests
             Show();
             Assert.Equal("Dentrix G5 does not appear to be installed", Messages[0]);
             Assert.True(Form.IsDisposed);
+        }
+
+        [Fact]
+        public void AMachineWithoutTheServiceClosesTheForm()
+        {
+            ServiceStart(4);
+            Show();
+            Assert.StartsWith("The Dentrix Ace Service was not detected.", Messages.Single());
+            Assert.True(Form.IsDisposed);
+        }
+
+        [Fact]
+        public void ALaterMajorVersionReadsTheDdpLibrary()
+        {
+            InstalledVersion("16.0.0.0");
+            UseTheLibraryOfTheUpdate();
+            Show();
+            Assert.Equal("64-BIT", Label("lblDDPArchitechture"));
+            Assert.Empty(Messages);
+            Assert.True(Field<Button>("btnGo").Enabled);
         }
     }
 }
