@@ -133,7 +133,6 @@ namespace BradaVex.Tests
         public void Dispose()
         {
             Form.Dispose();
-            InstalledVersion("15.1.312.1");
             Environment.CurrentDirectory = _startDirectory;
             Directory.Delete(_server, true);
         }
