@@ -225,7 +225,7 @@ namespace BradaVex
                     }
                     finally
                     {
-                        if (server != null) ((IDisposable)server).Dispose();
+                        if (server != null) server.Dispose();
                     }
                     // Only the first service with a matching name is examined.
                     break;
